@@ -7,7 +7,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The host: it launches the scene, runs the frames and prints what the screen would show.
+/// The host: it launches the scene, turns typed commands into clicks, drags and key presses, runs
+/// the frames and prints what the screen would show.
 /// </summary>
 public static class Player
 {
@@ -17,6 +18,11 @@ public static class Player
     {
         Launch();
         Console.WriteLine(Screen());
+        string line;
+        while ((line = Console.ReadLine()) != null && Run(line))
+        {
+            Console.WriteLine(Screen());
+        }
         Application.Quit();
     }
 
@@ -25,6 +31,64 @@ public static class Player
         Engine.Reset();
         Scene.Build();
         Engine.Frame(Step);
+    }
+
+    /// <summary>
+    /// Runs one typed command and its frames; false once the program has ended.
+    /// </summary>
+    public static bool Run(string line)
+    {
+        string[] words = line.Trim().Split(' ', 2);
+        string arg = words.Length > 1 ? words[1] : "";
+        switch (words[0])
+        {
+            case "click":
+                // By the end of the button's path: "Start", a level "7", a skin's "3/buy".
+                GameObject target = GameObject.all.FirstOrDefault(g => g.activeInHierarchy && ("/" + Path(g)).EndsWith("/" + arg) && (g.GetComponent<Button>() != null || g.GetComponent<Toggle>() != null));
+                if (target == null)
+                {
+                    Console.WriteLine("no button " + arg);
+                    return true;
+                }
+                Toggle toggle = target.GetComponent<Toggle>();
+                if (toggle != null)
+                {
+                    toggle.isOn = !toggle.isOn;
+                    toggle.onValueChanged.Invoke(toggle.isOn);
+                }
+                else
+                {
+                    target.GetComponent<Button>().onClick.Invoke();
+                }
+                break;
+            case "drag":
+                Input.mouseX = float.Parse(arg, CultureInfo.InvariantCulture);
+                Input.dragged = GameManager.game.Tube;
+                break;
+            case "escape":
+                Input.key = KeyCode.Escape;
+                break;
+            case "wait":
+                for (int i = 1; i < Math.Round(float.Parse(arg, CultureInfo.InvariantCulture) / Step); i++)
+                {
+                    Engine.Frame(Step);
+                }
+                break;
+            case "quit":
+                Application.Quit();
+                break;
+            default:
+                Console.WriteLine("commands: click <button>, drag <mouse x>, escape, wait <seconds>, quit");
+                return true;
+        }
+        Engine.Frame(Step);
+        return !Application.quit;
+    }
+
+    static string Path(GameObject go)
+    {
+        Transform parent = go.transform.parent;
+        return parent == null ? go.name : Path(parent.gameObject) + "/" + go.name;
     }
 
     /// <summary>
@@ -53,14 +117,14 @@ public static class Player
         foreach (Transform ring in game.Helixes.transform)
         {
             Transform gap = ring.Cast<Transform>().FirstOrDefault(t => t.tag == "gap");
-            screen.AppendLine(ring.gameObject.name + " z " + Math.Round(ring.position.z) + (gap == null ? "" : " gap at " + Angle(gap) + "°"));
+            screen.AppendLine(ring.gameObject.name + " z " + (int)Math.Round(ring.position.z) + (gap == null ? "" : " gap at " + Angle(gap) + "°"));
         }
         return screen.ToString().TrimEnd();
     }
 
     static string Place(Transform t)
     {
-        return " z " + Math.Round(t.position.z) + " at " + Angle(t) + "°";
+        return " z " + (int)Math.Round(t.position.z) + " at " + Angle(t) + "°";
     }
 
     static int Angle(Transform t)

@@ -31,6 +31,7 @@ public static class Scene
         game.Tube = new GameObject("tube");
         game.Tube.AddComponent<Renderer>().size = new Vector3(8, 8, 200);
         game.Tube.AddComponent<MeshCollider>().size = new Vector3(8, 8, 200);
+        game.Tube.AddComponent<controlball>().speed = 1;
         game.speed = 10;
         game.Helixes = new GameObject("helixes");
 
@@ -43,6 +44,7 @@ public static class Scene
             ball.transform.position = new Vector3(0, -3, 0);
             ball.AddComponent<Collider>();
             ball.AddComponent<Renderer>().material = new Material { name = "skin " + i };
+            ball.AddComponent<ballsc>();
             game.Balls[i] = ball;
             game.BallImages[i] = new Sprite { name = "skin " + i };
         }
@@ -50,7 +52,9 @@ public static class Scene
         for (int i = 0; i < 24; i++)
         {
             // Twelve parts at the ball's distance from the axis: the gap at i * 15°, then 11 pieces.
+            // finish moves a ring as it moves the finish line, at timeSpawn.
             GameObject ring = new GameObject("ring " + i, prefabs);
+            ring.AddComponent<finish>();
             for (int k = 0; k < 12; k++)
             {
                 double angle = (i * 15 + k * 30) * Math.PI / 180;
