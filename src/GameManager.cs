@@ -125,7 +125,7 @@ public class GameManager : MonoBehaviour
                         // Endless mode picks from a sliding prefab window [firstHelix, helixNumb).
                         // It starts at [0,5). Every 10 rings both ends move up by one, until the
                         // window reaches [17,22).
-                        GameObject helixGO = (GameObject)Instantiate(HelixPrefabs[UnityEngine.Random.Range(firstHelix, helixNumb)], Helixes.transform);
+                        GameObject helixGO = Instantiate(HelixPrefabs[UnityEngine.Random.Range(firstHelix, helixNumb)], Helixes.transform);
                         helixGO.transform.localPosition = lastpos;
                         if (nextHelix == 10)
                         {
@@ -157,7 +157,7 @@ public class GameManager : MonoBehaviour
                             {
                                 // A challenge ring comes from that level's row of leveldata, with
                                 // any of its 5 prefab indices equally likely.
-                                GameObject helixGO = (GameObject)Instantiate(HelixPrefabs[leveldata[level, UnityEngine.Random.Range(0, leveldata.GetLength(1))]], Helixes.transform);
+                                GameObject helixGO = Instantiate(HelixPrefabs[leveldata[level, UnityEngine.Random.Range(0, leveldata.GetLength(1))]], Helixes.transform);
                                 helixGO.transform.localPosition = lastpos;
                             }
                             else
@@ -229,7 +229,7 @@ public class GameManager : MonoBehaviour
             // lastpos takes the third one, not the farthest, as the spawn point for replacements.
             for (int i = 0; i < 5; i++)
             {
-                GameObject helixGO = (GameObject)Instantiate(HelixPrefabs[UnityEngine.Random.Range(0, 5)], Helixes.transform);
+                GameObject helixGO = Instantiate(HelixPrefabs[UnityEngine.Random.Range(0, 5)], Helixes.transform);
                 pos += 25f;
                 helixGO.transform.localPosition = new Vector3(0, 0, helixGO.transform.localPosition.z + pos);
                 helix.Add(helixGO);
@@ -241,7 +241,7 @@ public class GameManager : MonoBehaviour
             List<GameObject> helix = new List<GameObject>();
             for (int i = 0; i < 5; i++)
             {
-                GameObject helixGO = (GameObject)Instantiate(HelixPrefabs[leveldata[level, UnityEngine.Random.Range(0, 5)]], Helixes.transform);
+                GameObject helixGO = Instantiate(HelixPrefabs[leveldata[level, UnityEngine.Random.Range(0, 5)]], Helixes.transform);
                 pos += 25f;
                 helixGO.transform.localPosition = new Vector3(0, 0, helixGO.transform.localPosition.z + pos);
                 helix.Add(helixGO);
