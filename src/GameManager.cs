@@ -406,10 +406,10 @@ public class GameManager : MonoBehaviour
         }
         if (PlayerPrefs.HasKey("balls"))
         {
-            int[] balls1 = PlayerPrefsX.GetIntArray("balls");
+            int[] ownedBalls = PlayerPrefsX.GetIntArray("balls");
             foreach (GameObject b in balls)
             {
-                if (balls1.Contains(int.Parse(b.name)))
+                if (ownedBalls.Contains(int.Parse(b.name)))
                 {
                     b.transform.GetChild(3).gameObject.SetActive(false);
                 }
@@ -471,19 +471,18 @@ public class GameManager : MonoBehaviour
             SetCoinUI();
             if (PlayerPrefs.HasKey("balls"))
             {
-                List<int> ballss = new List<int>();
-                ballss = PlayerPrefsX.GetIntArray("balls").ToList();
-                ballss.Add(i);
+                List<int> ownedBalls = PlayerPrefsX.GetIntArray("balls").ToList();
+                ownedBalls.Add(i);
                 // The index is appended without a duplicate check.
-                PlayerPrefsX.SetIntArray("balls", ballss.ToArray());
+                PlayerPrefsX.SetIntArray("balls", ownedBalls.ToArray());
 
             }
             else
             {
-                List<int> ballss = new List<int>();
-                ballss.Add(0);
-                ballss.Add(i);
-                PlayerPrefsX.SetIntArray("balls", ballss.ToArray());
+                List<int> ownedBalls = new List<int>();
+                ownedBalls.Add(0);
+                ownedBalls.Add(i);
+                PlayerPrefsX.SetIntArray("balls", ownedBalls.ToArray());
             }
             b.transform.GetChild(3).gameObject.SetActive(false);
         }
@@ -539,11 +538,11 @@ public class GameManager : MonoBehaviour
         {
             if (PlayerPrefs.HasKey("levels"))
             {
-                int[] lev1 = PlayerPrefsX.GetIntArray("levels");
+                int[] unlockedLevels = PlayerPrefsX.GetIntArray("levels");
                 // The highest unlocked level is drawn in the accent color. Lower unlocked levels
                 // are drawn yellow.
-                var max = lev1.Max();
-                if (lev1.Contains(int.Parse(lev.name)))
+                var max = unlockedLevels.Max();
+                if (unlockedLevels.Contains(int.Parse(lev.name)))
                 {
                     lev.AddComponent<Button>().onClick.AddListener(delegate
                     {
@@ -671,19 +670,19 @@ public class GameManager : MonoBehaviour
             PlayerPrefs.SetInt("coin", coin);
             if (PlayerPrefs.HasKey("levels"))
             {
-                List<int> les = PlayerPrefsX.GetIntArray("levels").ToList();
-                les.Add(i);
-                PlayerPrefsX.SetIntArray("levels", les.ToArray());
+                List<int> unlockedLevels = PlayerPrefsX.GetIntArray("levels").ToList();
+                unlockedLevels.Add(i);
+                PlayerPrefsX.SetIntArray("levels", unlockedLevels.ToArray());
 
             }
             else
             {
-                List<int> les = new List<int>();
+                List<int> unlockedLevels = new List<int>();
                 // Level 1 is added with the first unlock, because a missing key means only level 1
                 // was available.
-                les.Add(1);
-                les.Add(i);
-                PlayerPrefsX.SetIntArray("levels", les.ToArray());
+                unlockedLevels.Add(1);
+                unlockedLevels.Add(i);
+                PlayerPrefsX.SetIntArray("levels", unlockedLevels.ToArray());
             }
             unlockUI.SetActive(false);
             ShowChallengeLevels();
@@ -709,18 +708,18 @@ public class GameManager : MonoBehaviour
     {
         if (PlayerPrefs.HasKey("levels"))
         {
-            List<int> lev = PlayerPrefsX.GetIntArray("levels").ToList();
+            List<int> unlockedLevels = PlayerPrefsX.GetIntArray("levels").ToList();
             // Completing a level unlocks the next one by appending level+1, possibly as a
             // duplicate.
-            lev.Add(level + 1);
-            PlayerPrefsX.SetIntArray("levels", lev.ToArray());
+            unlockedLevels.Add(level + 1);
+            PlayerPrefsX.SetIntArray("levels", unlockedLevels.ToArray());
         }
         else
         {
-            List<int> lev = new List<int>();
-            lev.Add(1);
-            lev.Add(2);
-            PlayerPrefsX.SetIntArray("levels", lev.ToArray());
+            List<int> unlockedLevels = new List<int>();
+            unlockedLevels.Add(1);
+            unlockedLevels.Add(2);
+            PlayerPrefsX.SetIntArray("levels", unlockedLevels.ToArray());
         }
 
         StartCoroutine(NextLevel());
