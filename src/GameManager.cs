@@ -241,7 +241,7 @@ public class GameManager : MonoBehaviour
             List<GameObject> helix = new List<GameObject>();
             for (int i = 0; i < 5; i++)
             {
-                GameObject helixGO = Instantiate(HelixPrefabs[leveldata[level, UnityEngine.Random.Range(0, 5)]], Helixes.transform);
+                GameObject helixGO = Instantiate(HelixPrefabs[leveldata[level, UnityEngine.Random.Range(0, leveldata.GetLength(1))]], Helixes.transform);
                 pos += 25f;
                 helixGO.transform.localPosition = new Vector3(0, 0, helixGO.transform.localPosition.z + pos);
                 helix.Add(helixGO);
