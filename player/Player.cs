@@ -18,12 +18,11 @@ public static class Player
     {
         Launch();
         Console.WriteLine(Screen());
-        string line;
-        while ((line = Console.ReadLine()) != null && Run(line))
+        // The end of the input quits as the command does, so the prefs are written once.
+        while (Run(Console.ReadLine() ?? "quit"))
         {
             Console.WriteLine(Screen());
         }
-        Application.Quit();
     }
 
     public static void Launch()
