@@ -360,7 +360,8 @@ namespace UnityEngine
             frame++;
             Time.deltaTime = step * Time.timeScale;
             Time.time += Time.deltaTime;
-            foreach (GameObject go in GameObject.all.ToList())
+            // Wake goes down through the children itself.
+            foreach (GameObject go in GameObject.all.Where(g => g.transform.parent == null).ToList())
             {
                 Wake(go);
             }
